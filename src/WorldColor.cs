@@ -1,0 +1,7 @@
+/// <summary>
+/// Black or White, derived from GameManager.isFlipped.
+/// </summary>
+public enum WorldColor {
+	Black,
+	White
+}
