@@ -37,13 +37,10 @@ public class EnemyForce : MonoBehaviour {
 			Invoke("ChangeState", 1f);
 		} else if (currentState == EnemyState.PrepareLeap) {
 			currentState = EnemyState.Leap;
+			Leap ();
 			Invoke("ChangeState", 4f);
 		} else if (currentState == EnemyState.Leap) {
-			// The impulse is applied on leaving Leap, so the enemy flies while already back in
-			// Attack.
 			currentState = EnemyState.Attack;
-			Leap ();
-			// A 4 second gap follows, during which Attack steering competes with the leap.
 			Invoke("ChangeState", 4f);
 		}
 	}

@@ -36,8 +36,7 @@ public class ItemController : MonoBehaviour {
 		markerController = GetComponent<MarkerController>();
 		interactionController = GetComponent<InteractionController>();
 				
-		// Marker is equipped even when hasMarker is false, since SwitchItemInput is not called in
-		// Update.
+		// Marker is equipped at the start; key 1 toggles it when hasMarker is set.
 		equippedItem = Item.Marker;	 
 	}
 	
@@ -46,7 +45,9 @@ public class ItemController : MonoBehaviour {
 			transform.position = returnPoint;
 		}
 		
+		SwitchItemInput();
 		UseItemInput();
+		EquippedItemPassive();
 		
 		if (Input.GetKeyDown(interactionKey)) {
 			interactionController.UseObject();
@@ -81,6 +82,7 @@ public class ItemController : MonoBehaviour {
 	void EquippedItemPassive() {
 		switch(equippedItem) {
 		case Item.Marker:
+			markerController.DrawIndicator();
 			break;
 		default:
 			// do nothing
