@@ -76,7 +76,7 @@ public class FinalDoor : MonoBehaviour {
 		HOTween.To(innerEdge, spinTime + 5f, tparms);
 		
 		
-		to = innerEdge.localRotation * Quaternion.AngleAxis(-rotationAmount, Vector3.up);
+		to = outerEdge.localRotation * Quaternion.AngleAxis(-rotationAmount, Vector3.up);
 		plugin = new PlugQuaternion(to, EaseType.EaseInOutSine, false).Beyond360(true);;
 		parms = new TweenParms().Prop("localRotation", plugin).Delay(3);
 		HOTween.To(outerEdge, spinTime + 5f, parms);

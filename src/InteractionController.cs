@@ -28,6 +28,7 @@ public class InteractionController : MonoBehaviour {
 			
 			// Hover is called only when the target changes, not every frame.
 			if (hitCollider.gameObject != hoverObject) {
+				if (hoverObject) hoverObject.GetComponent<InteractableObject>().LeaveHover();
 				hoverObject = hitCollider.gameObject;
 				hoverObject.GetComponent<InteractableObject>().Hover();
 			}

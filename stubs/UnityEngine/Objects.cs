@@ -14,6 +14,8 @@ namespace UnityEngine {
 		public static bool operator ==(Object a, Object b) { return ReferenceEquals(a, b) || (!a && !b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
 		public static Object FindObjectOfType(Type type) {
 			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
 		}
@@ -109,6 +111,7 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject;
+		public new string name { get { return gameObject.name; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
