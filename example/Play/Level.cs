@@ -77,7 +77,7 @@ public class Level {
 
 		enemy = Make("Enemy", new Vector3(15, 1, 30));
 		enemy.AddComponent<Rigidbody>();
-		enemy.AddComponent<BoxCollider>().boxSize = new Vector3(1, 2, 1);
+		enemy.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
 		EnemyForce force = enemy.AddComponent<EnemyForce>();
 		force.target = player.transform;
 		force.speed = 2;
@@ -115,7 +115,7 @@ public class Level {
 	static GameObject Solid(string name, Vector3 position, Vector3 size, Material material, string tag) {
 		GameObject go = Make(name, position);
 		go.tag = tag;
-		go.AddComponent<BoxCollider>().boxSize = size;
+		go.AddComponent<BoxCollider>().size = size;
 		go.AddComponent<Renderer>().material = material;
 		return go;
 	}

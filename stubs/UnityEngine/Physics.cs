@@ -12,23 +12,20 @@ namespace UnityEngine {
 
 	public class Collider : Component {
 		public bool isTrigger;
-		internal virtual Vector3 center { get { return Vector3.zero; } }
-		internal virtual Vector3 size { get { return Vector3.zero; } }
-		internal Vector3 min { get { return transform.position + center - size * 0.5f; } }
-		internal Vector3 max { get { return transform.position + center + size * 0.5f; } }
+		internal virtual Vector3 extents { get { return Vector3.zero; } }
+		internal Vector3 min { get { return transform.position - extents; } }
+		internal Vector3 max { get { return transform.position + extents; } }
 	}
 
 	public class BoxCollider : Collider {
-		public Vector3 boxCenter;
-		public Vector3 boxSize = new Vector3(1, 1, 1);
-		internal override Vector3 center { get { return boxCenter; } }
-		internal override Vector3 size { get { return boxSize; } }
+		public Vector3 size = new Vector3(1, 1, 1);
+		internal override Vector3 extents { get { return size * 0.5f; } }
 	}
 
 	public class CapsuleCollider : Collider {
 		public float radius = 0.5f;
 		public float height = 2;
-		internal override Vector3 size { get { return new Vector3(radius * 2, height, radius * 2); } }
+		internal override Vector3 extents { get { return new Vector3(radius, height / 2, radius); } }
 	}
 
 	public class Rigidbody : Component {

@@ -98,11 +98,16 @@ public class GameTests {
 
 	[Fact]
 	public void HoverGivesHoverMaterialAndLookingAwayGivesItBack() {
-		Renderer shard = level.shards[0].renderer;
+		Renderer shard = level.shards[0].renderer, other = level.shards[1].renderer;
+		other.transform.position = new Vector3(1.5f, 1.6f, 3);
 		Assert.Same(level.hover, shard.material);
-		Input.axes["Mouse X"] = 6;
+		Input.axes["Mouse X"] = 2;
 		Run(1);
+		Assert.Same(level.hover, other.material);
 		Assert.Equal("Shard0", shard.material.name);
+		Input.axes["Mouse X"] = 4;
+		Run(1);
+		Assert.Equal("Shard1", other.material.name);
 	}
 
 	[Fact]
