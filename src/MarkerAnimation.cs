@@ -20,14 +20,13 @@ public class MarkerAnimation : MonoBehaviour {
 		lineRenderer.SetPosition(0, transform.position);
 		lineRenderer.SetPosition(1, transform.position);
 		
+		light.transform.position = transform.position;
+		light.transform.rotation = Quaternion.LookRotation(transform.forward);
+		
 		RaycastHit hit;
 		// Cast with no length limit and all layers.
 		if (Physics.Raycast(transform.position, transform.forward, out hit)) {
 			endPoint = hit.point;
-			
-			// The light is only reset on a hit; a miss tweens it from where it last was.
-			light.transform.position = transform.position;
-			light.transform.rotation = Quaternion.LookRotation(transform.forward);
 			
 		} else {
 			// A miss ends the line 1000 units out.

@@ -70,8 +70,8 @@ public class RigidbodyFPSController : MonoBehaviour {
 
   float CalculateJumpVerticalSpeed () {
     // From the jump height and gravity we deduce the upwards speed 
-    // for the character to reach at the apex.
-    return Mathf.Sqrt(2 * jumpHeight * gravity);
+    // for the character to reach at the apex; flipped gravity jumps the other way.
+    return Mathf.Sign(gravity) * Mathf.Sqrt(2 * jumpHeight * Mathf.Abs(gravity));
   }
   
   void OnGUI()

@@ -47,9 +47,8 @@ public class WorldFlipper : MonoBehaviour {
         Quaternion fromRotation = cTransform.rotation;
         Quaternion toRotation = cTransform.rotation * Quaternion.AngleAxis(180.0f, Vector3.forward);
 
-        // Exact float equality on Euler z; RotateTowards ends exactly on the target, which ends
-        // the loop.
-        while (cTransform.rotation.eulerAngles.z != toRotation.eulerAngles.z) {
+        // Quaternion equality allows for rounding, so the loop ends once RotateTowards reaches the target.
+        while (cTransform.rotation != toRotation) {
             cTransform.rotation = Quaternion.RotateTowards(cTransform.rotation, toRotation, RotationRate * Time.deltaTime);
             yield return new WaitForFixedUpdate();
         }

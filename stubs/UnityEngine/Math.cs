@@ -71,6 +71,8 @@ namespace UnityEngine {
 		public const float Deg2Rad = MathF.PI / 180;
 		public static float Clamp(float value, float min, float max) { return Math.Clamp(value, min, max); }
 		public static float Sqrt(float f) { return MathF.Sqrt(f); }
+		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
+		public static float Abs(float f) { return MathF.Abs(f); }
 	}
 
 	public struct Color {

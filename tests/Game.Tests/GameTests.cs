@@ -85,6 +85,9 @@ public class GameTests {
 		Assert.Equal(11, Position.y, 1);
 		Assert.Equal(10, controller.speed);
 		Assert.True(player.GetComponent<MouseLook>().enabled);
+		Hold("Jump", 1, 1);
+		Run(20);
+		Assert.InRange(Position.y, 9, 10);
 	}
 
 	[Fact]
