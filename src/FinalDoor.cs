@@ -66,7 +66,7 @@ public class FinalDoor : MonoBehaviour {
 	/// </summary>
 	public void OpenDoor() {
 		Quaternion to = innerEdge.localRotation * Quaternion.AngleAxis(rotationAmount, Vector3.up);
-		PlugQuaternion plugin = new PlugQuaternion(to, EaseType.EaseInOutSine, false).Beyond360(true);;
+		PlugQuaternion plugin = new PlugQuaternion(to, EaseType.EaseInOutSine, false).Beyond360(true);
 		TweenParms parms = new TweenParms().Prop("localRotation", plugin).Delay(3);
 		HOTween.To(innerEdge, spinTime + 5f, parms);
 		
@@ -77,7 +77,7 @@ public class FinalDoor : MonoBehaviour {
 		
 		
 		to = outerEdge.localRotation * Quaternion.AngleAxis(-rotationAmount, Vector3.up);
-		plugin = new PlugQuaternion(to, EaseType.EaseInOutSine, false).Beyond360(true);;
+		plugin = new PlugQuaternion(to, EaseType.EaseInOutSine, false).Beyond360(true);
 		parms = new TweenParms().Prop("localRotation", plugin).Delay(3);
 		HOTween.To(outerEdge, spinTime + 5f, parms);
 		
