@@ -57,9 +57,8 @@ public class InteractionController : MonoBehaviour {
 				GameManager.Instance.shardCount++;
 				Destroy(io.gameObject);
 			} else if (io.type == InteractableObject.Type.BloodOffering) {
-				Transform trans = io.teleport;
 				// Only the player moves; its velocity and rotation are kept.
-				transform.position = trans.position;
+				transform.position = io.teleport.position;
 			} else if (io.type == InteractableObject.Type.FinalDoor) {
 				// Extra shards beyond finalDoorShardCount are allowed.
 				if (GameManager.Instance.shardCount >= GameManager.Instance.finalDoorShardCount) {
